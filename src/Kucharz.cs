@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using static System.Console;
+namespace TAP
+{
+    public enum NaCoSkladniki
+    {
+        NaBiszkopt, NaKrem
+    }
+    public class Kucharz
+    {
+        public string Nazwa { get; }
+        // use it for insernal cancel
+        private CancellationTokenSource ctsInternal = new CancellationTokenSource();
+        public Kucharz(string nazwa)
+        {
+            Nazwa = nazwa;
+        }
+        /// <summary>
+        /// Waits until the linked token fires, either from the caller's token or from
+        /// CancelAfter(jakDlugo), then appends co and returns the same list instance it was given.
+        /// </summary>
+        private async Task<List<string>> dodaj(string co, List<string> skladniki, int jakDlugo, CancellationToken cts)
+        {
+            using (var linkedCts = CancellationTokenSource.CreateLinkedTokenSource(ctsInternal.Token, cts))
+            {
+                try
+                {
+
+                    Task heavyTask = LoadCreator.MakeSomeLoadAsync(linkedCts.Token);
+                    // CancelAfter is armed after the load task starts, so the delay counts from
+                    // here; jakDlugo is in milliseconds.
+                    linkedCts.CancelAfter(jakDlugo);
+                    // Cancellation is the normal way this await ends, because the load loop never
+                    // finishes on its own.
+                    await heavyTask;
+                }
+                catch (OperationCanceledException)
+                {
+                }
+                catch (AggregateException aex)
+                {
+                    Console.WriteLine("Złapany wyjątek AggregateException: " + aex.InnerException);
+                    foreach (Exception inner in aex.InnerExceptions)
+                    {
+                        Console.WriteLine(inner.Message + inner.Source);
+                    }
+                }
+            }
+            // Reached after cancellation too, so an ingredient is added even when the caller
+            // cancels early.
+            skladniki.Add(co);
+            return skladniki;
+
+        }
+        public async Task<List<string>> przygotujSkladniki(NaCoSkladniki naCoskladniki, CancellationToken cts)
+        {
+            return await przygotujSkladniki(naCoskladniki, 10, cts);
+        }
+        public async Task<List<string>> przygotujSkladniki(NaCoSkladniki naCoSkladniki, int jakDlugo, CancellationToken cts)
+        {
+            WriteLine($"Kucharz {Nazwa} przygotowuje składniki {naCoSkladniki}");
+            List<string> skladniki = new List<string>();
+            switch (naCoSkladniki)
+            {
+                case NaCoSkladniki.NaBiszkopt:
+                    // Seconds to milliseconds split over five ingredients: jakDlugo 5 gives 5 *
+                    // 1000 / 5 = 1000 ms each.
+                    int jakDlugoNaSkladnik = jakDlugo * 1000 / 5;
+
+                    skladniki = await dodaj("mąka", skladniki, jakDlugoNaSkladnik, cts);
+                    skladniki = await dodaj("jajka", skladniki, jakDlugoNaSkladnik, cts);
+                    skladniki = await dodaj("woda", skladniki, jakDlugoNaSkladnik, cts);
+                    skladniki = await dodaj("cukier", skladniki, jakDlugoNaSkladnik, cts);
+                    skladniki = await dodaj("mleko", skladniki, jakDlugoNaSkladnik, cts);
+                    break;
+                case NaCoSkladniki.NaKrem:
+                    // Divides by 4 while only two ingredients are added: jakDlugo 5 gives 1250 ms
+                    // each, 2500 ms in total.
+                    int jakDlugoNa2Skladniki = jakDlugo * 1000 / 4;
+                    var taskDodajCukier = dodaj("cukier", skladniki, jakDlugoNa2Skladniki, cts);
+                    // Blocks the calling thread on .Result instead of awaiting, so the two cream
+                    // ingredients run one after another.
+                    skladniki = taskDodajCukier.Result;
+                    taskDodajCukier.Dispose();
+                    var taskDodajSmietane = dodaj("śmietana", skladniki, jakDlugoNa2Skladniki, cts);
+                    skladniki = taskDodajSmietane.Result;
+                    taskDodajSmietane.Dispose();
+                    break;
+            }
+            WriteLine($"Kucharz {Nazwa} skończył przygotowywać składniki {naCoSkladniki}");
+            return skladniki;
+        }
+        public void zrobTort(string biszkopt, string krem)
+        {
+            zrobTort(biszkopt, krem, 20);
+
+        }
+        public void zrobTort(string biszkopt, string krem, int jakDlugo)
+        {
+            // jakDlugo is passed straight to Thread.Sleep, so it is milliseconds here, unlike the
+            // seconds taken by przygotujSkladniki.
+            Thread.Sleep(jakDlugo);
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+using static System.Console;
+
+namespace TAP
+{
+    public static class LoadCreator
+    {
+        /// <summary>
+        /// Returns an already started task that spins until the token is cancelled; it never
+        /// completes successfully, only as canceled.
+        /// </summary>
+        public static Task MakeSomeLoadAsync(CancellationToken cancellationToken)
+        {
+            Task myTask = new Task(() =>
+            {
+                while (true)
+                {
+                    cancellationToken.ThrowIfCancellationRequested();
+                    Thread.SpinWait(1000);
+                }
+            },
+            cancellationToken,
+            TaskCreationOptions.LongRunning);
+
+            myTask.Start();
+
+            return myTask;
+        }
+
+    }
+}
