@@ -77,9 +77,9 @@ namespace TAP
                     skladniki = await dodaj("mleko", skladniki, jakDlugoNaSkladnik, cts);
                     break;
                 case NaCoSkladniki.NaKrem:
-                    // Divides by 4 while only two ingredients are added: jakDlugo 5 gives 1250 ms
-                    // each, 2500 ms in total.
-                    int jakDlugoNa2Skladniki = jakDlugo * 1000 / 4;
+                    // Seconds to milliseconds split over two ingredients: jakDlugo 5 gives 5 *
+                    // 1000 / 2 = 2500 ms each.
+                    int jakDlugoNa2Skladniki = jakDlugo * 1000 / 2;
                     var taskDodajCukier = dodaj("cukier", skladniki, jakDlugoNa2Skladniki, cts);
                     // Blocks the calling thread on .Result instead of awaiting, so the two cream
                     // ingredients run one after another.

@@ -13,7 +13,7 @@ namespace TAP
         /// </summary>
         public static Task MakeSomeLoadAsync(CancellationToken cancellationToken)
         {
-            Task myTask = new Task(() =>
+            Task myTask = Task.Factory.StartNew(() =>
             {
                 while (true)
                 {
@@ -22,9 +22,8 @@ namespace TAP
                 }
             },
             cancellationToken,
-            TaskCreationOptions.LongRunning);
-
-            myTask.Start();
+            TaskCreationOptions.LongRunning,
+            TaskScheduler.Default);
 
             return myTask;
         }

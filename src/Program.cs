@@ -13,10 +13,11 @@ namespace TAP
             Progress<int> postep3 = new Progress<int>(p => Console.WriteLine($"Piekarnik rozgrzał się już do {p} C"));
             Progress<int> postepPieczenia = new Progress<int>(p => Console.WriteLine($"Piekarnik piecze już {p} s"));
             Progress<int> postepMiksowania = new Progress<int>(p => Console.WriteLine($"Mikser miksuje już {p} s"));
-            // One token is shared by the cook and both mixer runs, so cancelling it would stop all
-            // of them.
+            // One token is shared by the cook, both mixer runs and the oven, so cancelling it would
+            // stop all of them.
             CancellationTokenSource ctsMiksowanie = new CancellationTokenSource();
             Console.WriteLine("Zaczynamy robić Tort!");
+            var rozgrzewanieTask = piekarnik.RozgrzejTaskAsync(100, postep3, ctsMiksowanie.Token);
 
             // The 5 here is seconds: five seconds of cream preparation.
             var kremSkladniki = wacek.przygotujSkladniki(NaCoSkladniki.NaKrem, 5, ctsMiksowanie.Token).Result;
@@ -28,6 +29,8 @@ namespace TAP
             // two runs do not overlap.
             var biszkoptMixTask = mikser.MiksujSkladnikiAsync(10, biszkoptSkladniki, postepMiksowania, ctsMiksowanie.Token);
             var biszkoptSchlodzony = biszkoptMixTask.Result;
+            var rozgrzany = rozgrzewanieTask.Result;
+            var upieczony = piekarnik.PieczTaskAsync(10, postepPieczenia, ctsMiksowanie.Token).Result;
             // Keeps the console open so Progress callbacks, which run on the pool, can still
             // print.
             Console.ReadLine();
