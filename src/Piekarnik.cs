@@ -91,7 +91,7 @@ namespace TAP
 
         public Task RozgrzejTaskAsync4(int temp, IProgress<int> progress, CancellationToken cancellationToken)
         {
-            Task task = new Task(() =>
+            Task task = Task.Run(() =>
             {
                 for (int i = 0; i < temp; i+=10)
                 {
@@ -104,13 +104,12 @@ namespace TAP
                 WriteLine("Piekarnik 4 rozgrzany");
             }, cancellationToken);
 
-            task.Start();
             return task;
         }
 
         public Task<bool> RozgrzejTaskAsync(int temp, IProgress<int> progress, CancellationToken cancellationToken)
         {
-            Task<bool> task = new Task<bool>(() =>
+            Task<bool> task = Task.Run(() =>
             {
                 for (int i = 0; i < temp; i+=10)
                 {
@@ -128,7 +127,6 @@ namespace TAP
                 return true;
             }, cancellationToken);
 
-            task.Start();
             return task;
         }
         public async Task<bool> PieczTaskAsync(int ile, IProgress<int> progress, CancellationToken cancellationToken)

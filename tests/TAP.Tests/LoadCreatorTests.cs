@@ -23,9 +23,12 @@ namespace TAP.Tests
         }
 
         [Fact]
-        public void Anulowany_token_daje_anulowane_zadanie()
+        public async Task Anulowany_token_daje_anulowane_zadanie()
         {
-            Assert.Equal(TaskStatus.Canceled, LoadCreator.MakeSomeLoadAsync(new CancellationToken(true)).Status);
+            var task = LoadCreator.MakeSomeLoadAsync(new CancellationToken(true));
+
+            await Assert.ThrowsAnyAsync<OperationCanceledException>(() => task);
+            Assert.Equal(TaskStatus.Canceled, task.Status);
         }
     }
 }

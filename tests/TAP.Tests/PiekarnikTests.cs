@@ -19,14 +19,18 @@ namespace TAP.Tests
         }
 
         [Fact]
-        public async Task Rozgrzewanie4_anulowane_konczy_sie_Canceled()
+        public async Task Rozgrzewanie_anulowane_konczy_sie_Canceled()
         {
+            var piekarnik = new Piekarnik("Test");
             using (var cts = new CancellationTokenSource())
             {
-                var task = new Piekarnik("Test").RozgrzejTaskAsync4(20, new Zapis(p => cts.Cancel()), cts.Token);
+                var task = piekarnik.RozgrzejTaskAsync4(20, new Zapis(p => cts.Cancel()), cts.Token);
 
                 await Assert.ThrowsAnyAsync<OperationCanceledException>(() => task);
                 Assert.Equal(TaskStatus.Canceled, task.Status);
+                // A token cancelled before the call gives a canceled task, not an exception.
+                await Assert.ThrowsAnyAsync<OperationCanceledException>(() => piekarnik.RozgrzejTaskAsync4(20, new Zapis(), cts.Token));
+                await Assert.ThrowsAnyAsync<OperationCanceledException>(() => piekarnik.RozgrzejTaskAsync(20, new Zapis(), cts.Token));
             }
         }
 
