@@ -12,7 +12,7 @@ namespace TAP
     public class Kucharz
     {
         public string Nazwa { get; }
-        // use it for insernal cancel
+        // use it for internal cancel
         private CancellationTokenSource ctsInternal = new CancellationTokenSource();
         public Kucharz(string nazwa)
         {
@@ -22,9 +22,9 @@ namespace TAP
         /// Waits until the linked token fires, either from the caller's token or from
         /// CancelAfter(jakDlugo), then appends co and returns the same list instance it was given.
         /// </summary>
-        private async Task<List<string>> dodaj(string co, List<string> skladniki, int jakDlugo, CancellationToken cts)
+        private async Task<List<string>> dodaj(string co, List<string> skladniki, int jakDlugo, CancellationToken cancellationToken)
         {
-            using (var linkedCts = CancellationTokenSource.CreateLinkedTokenSource(ctsInternal.Token, cts))
+            using (var linkedCts = CancellationTokenSource.CreateLinkedTokenSource(ctsInternal.Token, cancellationToken))
             {
                 try
                 {
@@ -55,11 +55,11 @@ namespace TAP
             return skladniki;
 
         }
-        public async Task<List<string>> przygotujSkladniki(NaCoSkladniki naCoskladniki, CancellationToken cts)
+        public async Task<List<string>> przygotujSkladniki(NaCoSkladniki naCoSkladniki, CancellationToken cancellationToken)
         {
-            return await przygotujSkladniki(naCoskladniki, 10, cts);
+            return await przygotujSkladniki(naCoSkladniki, 10, cancellationToken);
         }
-        public async Task<List<string>> przygotujSkladniki(NaCoSkladniki naCoSkladniki, int jakDlugo, CancellationToken cts)
+        public async Task<List<string>> przygotujSkladniki(NaCoSkladniki naCoSkladniki, int jakDlugo, CancellationToken cancellationToken)
         {
             WriteLine($"Kucharz {Nazwa} przygotowuje składniki {naCoSkladniki}");
             List<string> skladniki = new List<string>();
@@ -70,22 +70,22 @@ namespace TAP
                     // 1000 / 5 = 1000 ms each.
                     int jakDlugoNaSkladnik = jakDlugo * 1000 / 5;
 
-                    skladniki = await dodaj("mąka", skladniki, jakDlugoNaSkladnik, cts);
-                    skladniki = await dodaj("jajka", skladniki, jakDlugoNaSkladnik, cts);
-                    skladniki = await dodaj("woda", skladniki, jakDlugoNaSkladnik, cts);
-                    skladniki = await dodaj("cukier", skladniki, jakDlugoNaSkladnik, cts);
-                    skladniki = await dodaj("mleko", skladniki, jakDlugoNaSkladnik, cts);
+                    skladniki = await dodaj("mąka", skladniki, jakDlugoNaSkladnik, cancellationToken);
+                    skladniki = await dodaj("jajka", skladniki, jakDlugoNaSkladnik, cancellationToken);
+                    skladniki = await dodaj("woda", skladniki, jakDlugoNaSkladnik, cancellationToken);
+                    skladniki = await dodaj("cukier", skladniki, jakDlugoNaSkladnik, cancellationToken);
+                    skladniki = await dodaj("mleko", skladniki, jakDlugoNaSkladnik, cancellationToken);
                     break;
                 case NaCoSkladniki.NaKrem:
                     // Seconds to milliseconds split over two ingredients: jakDlugo 5 gives 5 *
                     // 1000 / 2 = 2500 ms each.
                     int jakDlugoNa2Skladniki = jakDlugo * 1000 / 2;
-                    var taskDodajCukier = dodaj("cukier", skladniki, jakDlugoNa2Skladniki, cts);
+                    var taskDodajCukier = dodaj("cukier", skladniki, jakDlugoNa2Skladniki, cancellationToken);
                     // Blocks the calling thread on .Result instead of awaiting, so the two cream
                     // ingredients run one after another.
                     skladniki = taskDodajCukier.Result;
                     taskDodajCukier.Dispose();
-                    var taskDodajSmietane = dodaj("śmietana", skladniki, jakDlugoNa2Skladniki, cts);
+                    var taskDodajSmietane = dodaj("śmietana", skladniki, jakDlugoNa2Skladniki, cancellationToken);
                     skladniki = taskDodajSmietane.Result;
                     taskDodajSmietane.Dispose();
                     break;
